@@ -214,4 +214,18 @@ public partial class BinaryOperator
                 return new Int64Value(n2);
         }
     }
+    private System.TypeCode GetBinaryResultType(Operand left, Operand right)
+    {
+        // Same order as Compare's checks: an object on either side, else the wider kind.
+        System.TypeCode tcx = left.GetTypeCode(), tcy = right.GetTypeCode();
+        if (tcx == System.TypeCode.Object || tcy == System.TypeCode.Object)
+            return System.TypeCode.Object;
+        if (tcx == System.TypeCode.Double || tcy == System.TypeCode.Double)
+            return System.TypeCode.Double;
+        if (tcx == System.TypeCode.Single || tcy == System.TypeCode.Single)
+            return System.TypeCode.Single;
+        if (tcx == System.TypeCode.Int64 || tcy == System.TypeCode.Int64)
+            return System.TypeCode.Int64;
+        return System.TypeCode.Int32;
+    }
 }
