@@ -2,7 +2,7 @@ using System;
 
 public partial class BinaryOperator
 {
-    private Operand BitwiseOr(Operand left, Operand right)
+    public Operand BitwiseOr(Operand left, Operand right)
     {
         System.TypeCode tcx = GetBinaryResultType(left, right);
         switch (tcx)
@@ -25,7 +25,7 @@ public partial class BinaryOperator
                 return new DoubleValue(System.IntPtr.Size == 4 ? 0.0d/0.0d : 0.0d);
         }
     }
-    private Operand BitwiseAnd(Operand left, Operand right)
+    public Operand BitwiseAnd(Operand left, Operand right)
     {
         System.TypeCode tcx = GetBinaryResultType(left, right);
         switch (tcx)
@@ -46,7 +46,7 @@ public partial class BinaryOperator
                 return new DoubleValue(System.IntPtr.Size == 4 ? 0.0d/0.0d : 0.0d);
         }
     }
-    private int Compare(Operand left, Operand right, bool isUnsigned, int defaultResult)
+    public int Compare(Operand left, Operand right, bool isUnsigned, int defaultResult)
     {
         System.TypeCode tcx = left.GetTypeCode(), tcy = right.GetTypeCode();
         int result = defaultResult;
@@ -125,7 +125,7 @@ public partial class BinaryOperator
             return 1;
         return 0;
     }
-    private Operand BitwiseNot(Operand value)
+    public Operand BitwiseNot(Operand value)
     {
         switch (value.GetTypeCode())
         {
@@ -139,7 +139,7 @@ public partial class BinaryOperator
                 throw new System.InvalidOperationException();
         }
     }
-    private Operand Negate(Operand value)
+    public Operand Negate(Operand value)
     {
         switch (value.GetTypeCode())
         {
@@ -161,7 +161,7 @@ public partial class BinaryOperator
                 throw new System.InvalidOperationException();
         }
     }
-    private Operand ShiftRight(Operand left, Operand right, bool isUnsigned)
+    public Operand ShiftRight(Operand left, Operand right, bool isUnsigned)
     {
         // Only the left operand picks the width. The count is always read as Int32, whatever type
         // the right operand has.
@@ -198,7 +198,7 @@ public partial class BinaryOperator
         }
         throw new System.InvalidOperationException();
     }
-    private Operand ShiftLeft(Operand left, Operand right)
+    public Operand ShiftLeft(Operand left, Operand right)
     {
         switch (left.GetTypeCode())
         {
