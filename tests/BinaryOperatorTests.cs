@@ -89,7 +89,7 @@ public class BinaryOperatorTests
         float single = System.IntPtr.Size == 4 ? float.NaN : 0.0f;
         double dbl = System.IntPtr.Size == 4 ? double.NaN : 0.0d;
         Assert.Equal(single, op.BitwiseOr(new SingleBox(3.0f), new Int32Value(1)).GetValue());
-        Assert.Equal(dbl, op.BitwiseOr(new DoubleValue(3.0d), new Int32Value(1)).GetValue());
+        Assert.Equal(dbl, op.BitwiseOr(new SingleBox(3.0f), new DoubleValue(1.0d)).GetValue());
         Assert.Equal(single, op.BitwiseAnd(new SingleBox(3.0f), new SingleBox(1.0f)).GetValue());
         Assert.Equal(dbl, op.BitwiseAnd(new Int64Value(3L), new DoubleValue(1.0d)).GetValue());
     }
