@@ -16,13 +16,13 @@ public partial class BinaryOperator
                 long n2 = left.AsInt64(), m2 = right.AsInt64();
                 return new Int64Value(n2 | m2);
             case System.TypeCode.Single:
-                // Any single-precision OR ignores both operands: a 32-bit process gets NaN (0/0)
+                // Any single-precision OR ignores both operands: a 32-bit process gets NaN
                 // and a 64-bit one gets zero.
-                return new SingleBox(System.IntPtr.Size == 4 ? 0.0f/0.0f : 0.0f);
+                return new SingleBox(System.IntPtr.Size == 4 ? System.Single.NaN : 0.0f);
             case System.TypeCode.Double:
                 // Same pointer-size rule as the single case: NaN in a 32-bit process, zero
                 // otherwise.
-                return new DoubleValue(System.IntPtr.Size == 4 ? 0.0d/0.0d : 0.0d);
+                return new DoubleValue(System.IntPtr.Size == 4 ? System.Double.NaN : 0.0d);
         }
     }
     public Operand BitwiseAnd(Operand left, Operand right)
@@ -41,9 +41,9 @@ public partial class BinaryOperator
             case System.TypeCode.Single:
                 // The operands are ignored here as well: NaN when IntPtr.Size is 4, zero
                 // otherwise.
-                return new SingleBox(System.IntPtr.Size == 4 ? 0.0f/0.0f : 0.0f);
+                return new SingleBox(System.IntPtr.Size == 4 ? System.Single.NaN : 0.0f);
             case System.TypeCode.Double:
-                return new DoubleValue(System.IntPtr.Size == 4 ? 0.0d/0.0d : 0.0d);
+                return new DoubleValue(System.IntPtr.Size == 4 ? System.Double.NaN : 0.0d);
         }
     }
     public int Compare(Operand left, Operand right, bool isUnsigned, int defaultResult)
