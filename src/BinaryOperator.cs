@@ -176,11 +176,11 @@ public partial class BinaryOperator
                 // same bits. For example, -8 shifted right by 1 gives 0x7FFFFFFC.
                 return new Int32Value((int)(g >> (count & 31)));
             }
-            int oj = left.AsInt32();
-            int lz = right.AsInt32();
+            int n = left.AsInt32();
+            int shift = right.AsInt32();
             // Masking with 31 matches C# shift semantics, so a count of 33 shifts by 1 and a
             // negative count uses its low five bits.
-            return new Int32Value(oj >> (lz & 31));
+            return new Int32Value(n >> (shift & 31));
         }
         if (l == System.TypeCode.Int64)
         {
@@ -192,9 +192,9 @@ public partial class BinaryOperator
                 // the value unchanged.
                 return new Int64Value((long)(u >> (count & 63)));
             }
-            long km = left.AsInt64();
-            int o = right.AsInt32();
-            return new Int64Value(km >> (o & 63));
+            long n = left.AsInt64();
+            int shift = right.AsInt32();
+            return new Int64Value(n >> (shift & 63));
         }
         throw new System.InvalidOperationException();
     }
